@@ -31,14 +31,17 @@ public class JeuTests
         Garer();
     }
 
+    /// <summary>
+    /// Before the first frame, so that no ship has seen or touched another yet.
+    /// </summary>
     static void Garer()
     {
-        Attendre();
         List<IaScript> ias = Host.Find<IaScript>();
         for (int i = 0; i < ias.Count; i++)
         {
             ias[i].transform.position = new Vector3(-8 + 3 * i, 21);
         }
+        Attendre();
         Un<BonusScript>().transform.position = new Vector3(12, -3);
     }
 
