@@ -19,7 +19,7 @@ public class GeneralScript: MonoBehaviour
     private int nbIle;
     /// <summary>
     /// Keep the menu settings, because enemy deaths decrement GlobalVariables.ennemi and Restart
-    /// must put them back.
+    /// and Menu must put them back.
     /// </summary>
     private void Awake()
     {
@@ -84,6 +84,8 @@ public class GeneralScript: MonoBehaviour
     }
     public void Menu()
     {
+        GlobalVariables.ennemi = nbEnnemi;
+        GlobalVariables.ile = nbIle;
         SceneManager.LoadScene("Menu");
     }
     /// <summary>

@@ -16,7 +16,9 @@ public class VieIaScript : MonoBehaviour
     public void removeVie(int perte = 1)
     {
         vie -= perte;
-        if (vie <= 0)
+        // Only the hit that takes the last armour counts the sinking, even when more balls land in
+        // the same frame, before the destroy.
+        if (vie <= 0 && vie + perte > 0)
         {
             // Keeps the live enemy count that GeneralScript checks for victory.
             GlobalVariables.ennemi--;

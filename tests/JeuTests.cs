@@ -175,6 +175,9 @@ public class JeuTests
         Assert.Contains("Affichage : Armure : 1", Demarrage.Ecran());
         Toucher(joueur, cible);
         Assert.Equal(1, cible.GetComponent<VieIaScript>().vie);
+        // Two balls in the same frame sink it once.
+        joueur.GetComponent<TirScript>().Tir(1, 0);
+        Host.Find<BouletScript>().Last().transform.position = cible.transform.position;
         Toucher(joueur, cible);
         Assert.Equal((1, 1), (Host.Find<IaScript>().Count, GlobalVariables.ennemi));
         Assert.DoesNotContain("Fin", Demarrage.Ecran());
@@ -270,6 +273,8 @@ public class JeuTests
         Assert.Contains("Affichage : Armure : 2", Demarrage.Commande("restart"));
         Assert.Equal((2, 10), (Host.Find<IaScript>().Count, Host.Find<IleScript>().Count));
         Garer();
+        Toucher(Un<PlayerScript>(), Host.Find<IaScript>()[1]);
+        Toucher(Un<PlayerScript>(), Host.Find<IaScript>()[1]);
         Toucher(Host.Find<IaScript>()[0], Un<PlayerScript>());
         Toucher(Host.Find<IaScript>()[0], Un<PlayerScript>());
         Assert.Equal("Scène : Menu\nEnnemis : 2\nIles : 10", Demarrage.Commande("menu"));
