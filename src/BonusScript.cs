@@ -29,7 +29,10 @@ public class BonusScript : MonoBehaviour
                     Destroy(gameObject);
                     break;
                 case (2):
-                    otherCollider.gameObject.GetComponent<TirScript>().distance += 0.5f;
+                    if (otherCollider.gameObject.GetComponent<TirScript>() != null)
+                    {
+                        otherCollider.gameObject.GetComponent<TirScript>().distance += 0.5f;
+                    }
                     Destroy(gameObject);
                     break;
             }
@@ -43,7 +46,11 @@ public class BonusScript : MonoBehaviour
                     Destroy(gameObject);
                     break;
                 case (2):
-                    otherCollider.gameObject.GetComponent<TirScript>().distance += 0.5f;
+                    // A ship without a TirScript cannot fire, so the range does not apply.
+                    if (otherCollider.gameObject.GetComponent<TirScript>() != null)
+                    {
+                        otherCollider.gameObject.GetComponent<TirScript>().distance += 0.5f;
+                    }
                     Destroy(gameObject);
                     break;
             }
