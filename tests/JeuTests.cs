@@ -6,7 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a job of JOBS.md, through the scenes that the start builds and the commands it reads.
+/// One test for each thing the game does, through the scenes that the start builds and the
+/// commands it reads.
 /// </summary>
 public class JeuTests
 {
